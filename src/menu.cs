@@ -123,9 +123,8 @@ public class menu : MonoBehaviour
                         mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().text = string.Empty;
                     }
                     else{
-                        // Price shows orange only when money is strictly above cost, while buying
-                        // needs only money equal to cost.
-                        if(money > planePrefabs[i].GetComponent<player>().cost){
+                        // Price shows orange whenever the money covers the cost, as buying needs.
+                        if(money >= planePrefabs[i].GetComponent<player>().cost){
                             mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().text = "$" + planePrefabs[i].GetComponent<player>().cost;
                             mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,125,(byte)0,(byte)255);}
                         else{
@@ -184,6 +183,7 @@ public class menu : MonoBehaviour
                         conf.SetActive(false);
                         yield return new WaitForSeconds(.1f);
                         }
+                        conf.SetActive(false);
                         plans[type] = true;
                         money -= planePrefabs[type].GetComponent<player>().cost;
                         changeMenu(1);
