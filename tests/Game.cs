@@ -38,14 +38,20 @@ static class Game
         if (plane > 0)
         {
             Canvas.reset(0);
-            Canvas.BuyPlane(plane);
-            Engine.Run(0.3);
-            Canvas.confi();
-            Engine.Run(0.5);
+            Buy(plane);
         }
         Canvas.action(0);
         Engine.Run(0.5);
         return Camera.plane.GetComponent<player>();
+    }
+
+    /// <summary>Buys a plane through its dialog, confirmed.</summary>
+    public static void Buy(int plane)
+    {
+        Canvas.BuyPlane(plane);
+        Engine.Run(0.3);
+        Canvas.confi();
+        Engine.Run(0.5);
     }
 
     /// <summary>Puts the plane at x, high above the obstacles, and an obstacle in its way.</summary>

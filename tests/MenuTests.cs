@@ -7,14 +7,6 @@ public class MenuTests
     static Transform Item(int plane, string part) => Game.Canvas.planeSelction[plane].transform.Find(part);
     static Color Colour(byte r, byte g) => new Color32(r, g, 0, 255);
 
-    static void Buy(int plane)
-    {
-        Game.Canvas.BuyPlane(plane);
-        Engine.Run(0.3);
-        Game.Canvas.confi();
-        Engine.Run(0.5);
-    }
-
     [Fact]
     public void OpeningTapLoadsTheMenuWithTheSavedProgress()
     {
@@ -37,7 +29,7 @@ public class MenuTests
         Game.ToMenu();
         string prefs = PlayerPrefs.file;
         Game.Canvas.reset(0);
-        Buy(1);
+        Game.Buy(1);
         Assert.Equal(0, PlayerPrefs.GetInt("plane1"));
         Assert.Equal(1, PlayerPrefs.GetInt("plane2"));
         Game.ToMenu(prefs);
@@ -89,7 +81,7 @@ public class MenuTests
         Game.Canvas.action(1);
         Assert.Equal(Colour(225, 125), Item(1, "lock").Find("Text").GetComponent<Text>().color);
         Assert.Equal("lock", Item(2, "lock").GetComponent<Image>().sprite.name);
-        Buy(1);
+        Game.Buy(1);
         Assert.Equal(Colour(225, 125), Item(0, "Tick").GetComponent<Image>().color);
         Assert.Equal("✔", Item(0, "Tick").Find("Text").GetComponent<Text>().text);
         Assert.Equal("", Item(1, "lock").Find("Text").GetComponent<Text>().text);
@@ -161,7 +153,7 @@ public class MenuTests
     {
         Game.ToMenu();
         Game.Canvas.reset(0);
-        Buy(1);
+        Game.Buy(1);
         Game.Canvas.reset(1);
         menu c = Game.Controller;
         Assert.Equal((0, 0, 0, -1, -1), (c.money, c.highScore, c.SelectedPlane, c.lastP, c.seclastP));
