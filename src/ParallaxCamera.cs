@@ -54,6 +54,7 @@ public class ParallaxCamera : MonoBehaviour
     public bool IsRetryShown;
     public GameObject dobleE;
     public GameObject notouch;
+    Coroutine moncountRoutine;
     // Update is called once per frame
     void Update()
     {
@@ -88,7 +89,7 @@ public class ParallaxCamera : MonoBehaviour
             Score.text =   "SCORE:" + distance; 
             totMoney.text =   "TOTAL MONEY: " + GameObject.Find("Controller").gameObject.GetComponent<menu>().money ; 
             
-            StartCoroutine(moncount(ac));
+            moncountRoutine = StartCoroutine(moncount(ac));
             IsRetryShown = true;
         }
         else{
@@ -323,11 +324,12 @@ public class ParallaxCamera : MonoBehaviour
     }
     /// <summary>
     /// Adds the base earnings once more, so with the amount already paid in Update the total is
-    /// twice distance/3.
+    /// twice distance/3; a count-up still running is stopped so it cannot overwrite that total.
     /// </summary>
     public IEnumerator DoubleCoinRoutine(){
         Advertisement.Show();
         yield return new WaitForSeconds(.1f);  
+        StopCoroutine(moncountRoutine);
         Money.text =   "EARNINGS: " + (distance/3 * 2 ); 
             totMoney.text =   "TOTAL MONEY: " + (GameObject.Find("Controller").gameObject.GetComponent<menu>().money + (distance/3) ); 
             GameObject.Find("Controller").gameObject.GetComponent<menu>().money += (distance/3);

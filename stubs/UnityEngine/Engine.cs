@@ -83,7 +83,13 @@ namespace UnityEngine
 
         internal static List<T> Live<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator body) => Step(new Routine { owner = owner, body = body });
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
+        {
+            Step(new Routine { owner = owner, body = body });
+            return new Coroutine { body = body };
+        }
+
+        internal static void StopRoutine(Coroutine c) => routines.RemoveAll(r => r.body == c.body);
 
         /// <summary>Runs a coroutine to its next yield, and sets when it goes on.</summary>
         static void Step(Routine r)
@@ -136,6 +142,12 @@ namespace UnityEngine
 
         /// <summary>A script's exception goes to standard error, as Unity's console shows it.</summary>
         internal static void Report(Exception e) => Console.Error.WriteLine(e);
+    }
+
+    /// <summary>What StartCoroutine hands back, for StopCoroutine.</summary>
+    public class Coroutine
+    {
+        internal IEnumerator body;
     }
 
     public class WaitForSeconds

@@ -89,7 +89,8 @@ namespace UnityEngine
     {
         internal bool awake, started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
+        public void StopCoroutine(Coroutine routine) => Engine.StopRoutine(routine);
 
         /// <summary>Calls the engine message of that name (Awake, Start, Update, ...) where the script has it.</summary>
         internal void Call(string message, params object[] args)
