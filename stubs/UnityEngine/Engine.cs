@@ -18,16 +18,8 @@ namespace UnityEngine
         public static double time => frame / (double)fps;
         internal static int? load;
         internal static readonly List<GameObject> doomed = new List<GameObject>();
-        static readonly List<Routine> routines = new List<Routine>();
+        static readonly List<Coroutine> routines = new List<Coroutine>();
         static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
-
-        class Routine
-        {
-            public MonoBehaviour owner;
-            public IEnumerator body;
-            public double due;
-            public int frame;
-        }
 
         /// <summary>Empties the scene and the clock, for a new start.</summary>
         public static void Reset()
@@ -72,7 +64,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in now.Where(b => !b.awake).ToList()) { b.awake = true; b.Call("Awake"); }
             foreach (MonoBehaviour b in now.Where(b => !b.started).ToList()) { b.started = true; b.Call("Start"); }
             foreach (MonoBehaviour b in now) if (b.gameObject.activeInHierarchy) b.Call("Update");
-            foreach (Routine r in routines.ToList()) if (r.frame < frame && time >= r.due - 1e-9) Step(r);
+            foreach (Coroutine r in routines.ToList()) if (r.frame < frame && time >= r.due - 1e-9) Step(r);
             Physics();
             foreach (GameObject g in doomed.ToList()) Remove(g);
             doomed.Clear();
@@ -85,14 +77,15 @@ namespace UnityEngine
 
         internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
-            Step(new Routine { owner = owner, body = body });
-            return new Coroutine { body = body };
+            Coroutine r = new Coroutine { owner = owner, body = body };
+            Step(r);
+            return r;
         }
 
-        internal static void StopRoutine(Coroutine c) => routines.RemoveAll(r => r.body == c.body);
+        internal static void StopRoutine(Coroutine r) => routines.Remove(r);
 
         /// <summary>Runs a coroutine to its next yield, and sets when it goes on.</summary>
-        static void Step(Routine r)
+        static void Step(Coroutine r)
         {
             routines.Remove(r);
             try
@@ -144,10 +137,13 @@ namespace UnityEngine
         internal static void Report(Exception e) => Console.Error.WriteLine(e);
     }
 
-    /// <summary>What StartCoroutine hands back, for StopCoroutine.</summary>
+    /// <summary>A running coroutine: what StartCoroutine hands back, for StopCoroutine.</summary>
     public class Coroutine
     {
+        internal MonoBehaviour owner;
         internal IEnumerator body;
+        internal double due;
+        internal int frame;
     }
 
     public class WaitForSeconds
