@@ -104,15 +104,15 @@ public class menu : MonoBehaviour
                 // Tick colours: green for the selected plane, orange for other owned planes, red
                 // for not owned.
                 if(i == SelectedPlane){
-                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(112,255,(byte)0,(byte)255);
+                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(112,255,0,255);
                     mo.planeSelction[i].transform.Find("Tick").Find("Text").GetComponent<Text>().text = "✔";
                 }
                 else if(plans[i]){
-                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(225,125,(byte)0,(byte)255);
+                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(225,125,0,255);
                     mo.planeSelction[i].transform.Find("Tick").Find("Text").GetComponent<Text>().text = "✔";
                 }
                 else{
-                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(225,9,(byte)0,(byte)255);
+                    mo.planeSelction[i].transform.Find("Tick").GetComponent<Image>().color = new Color32(225,9,0,255);
                     mo.planeSelction[i].transform.Find("Tick").Find("Text").GetComponent<Text>().text = "✖";
                 }
                 // A plane is locked until the high score reaches its unlo value; locked ones show
@@ -126,17 +126,17 @@ public class menu : MonoBehaviour
                         // Price shows orange whenever the money covers the cost, as buying needs.
                         if(money >= planePrefabs[i].GetComponent<player>().cost){
                             mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().text = "$" + planePrefabs[i].GetComponent<player>().cost;
-                            mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,125,(byte)0,(byte)255);}
+                            mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,125,0,255);}
                         else{
                         mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().text = "$" + planePrefabs[i].GetComponent<player>().cost;
-                        mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,9,(byte)0,(byte)255);
+                        mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,9,0,255);
                         }
                     }
                 }
                 else{
                     mo.planeSelction[i].transform.Find("lock").GetComponent<Image>().sprite = locksprite;
                     mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().text = string.Empty + planePrefabs[i].GetComponent<player>().unlo;
-                    mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,255,(byte)255,(byte)255);
+                    mo.planeSelction[i].transform.Find("lock").Find("Text").GetComponent<Text>().color = new Color32(225,255,255,255);
                 }
             }
         }
