@@ -12,7 +12,7 @@ public class music : MonoBehaviour
     {
         // Returns 0 when no volume has been saved yet, so the first run starts silent.
         musicVolume = PlayerPrefs.GetFloat("musicVolume");
-        StartCoroutine(ur());
+        StartCoroutine(SaveVolumeRoutine());
 
         // Only the first copy tagged "mp" is kept across scenes; copies from reloaded scenes
         // destroy themselves.
@@ -39,9 +39,8 @@ public class music : MonoBehaviour
     /// <summary>
     /// Saves the volume every 5 seconds for the object's life instead of on each change.
     /// </summary>
-    IEnumerator ur(){
-        bool t=false; 
-        while(!t){ 
+    IEnumerator SaveVolumeRoutine(){
+        while(true){ 
         PlayerPrefs.SetFloat("musicVolume", musicVolume);
         Debug.Log("SavedMusic");
         yield return new WaitForSeconds(5);
