@@ -221,11 +221,11 @@ public class menu : MonoBehaviour
 
     }
     /// <summary>
-    /// h 0 gives 1000 money and high score, any other value zero; plane 0 always stays owned and
+    /// mode 0 gives 1000 money and high score, any other value zero; plane 0 always stays owned and
     /// selected.
     /// </summary>
-    public void reset(int h){
-        if(h ==0){
+    public void reset(int mode){
+        if(mode ==0){
         money = 1000;highScore = 1000;
         SelectedPlane = 0;}
         else{

@@ -93,9 +93,9 @@ public class menu2 : MonoBehaviour {
         
     }
       
-    public void reset(int c){
-        menu g=GameObject.Find("Controller").gameObject.GetComponent<menu>();
-        g.reset(c);
+    public void reset(int mode){
+        menu c=GameObject.Find("Controller").gameObject.GetComponent<menu>();
+        c.reset(mode);
         
     }
     
