@@ -78,18 +78,18 @@ public class ParallaxCamera : MonoBehaviour
             retry.SetActive(true);
             // Coins are a third of the distance, rounded down by integer division; 20 miles gives
             // 6.
-            int ac = distance/3;
+            int coins = distance/3;
             int hScore = GameObject.Find("Controller").gameObject.GetComponent<menu>().highScore;
             if(distance > hScore){
                 GameObject.Find("Controller").gameObject.GetComponent<menu>().highScore = distance;
             }
-            GameObject.Find("Controller").gameObject.GetComponent<menu>().money += ac;
+            GameObject.Find("Controller").gameObject.GetComponent<menu>().money += coins;
             GameObject.Find("Controller").gameObject.GetComponent<menu>().save();
             HighScore.text =  "HIGH SCORE:" + GameObject.Find("Controller").gameObject.GetComponent<menu>().highScore; 
             Score.text =   "SCORE:" + distance; 
             totMoney.text =   "TOTAL MONEY: " + GameObject.Find("Controller").gameObject.GetComponent<menu>().money ; 
             
-            moncountRoutine = StartCoroutine(moncount(ac));
+            moncountRoutine = StartCoroutine(moncount(coins));
             IsRetryShown = true;
         }
         else{
@@ -118,24 +118,24 @@ public class ParallaxCamera : MonoBehaviour
         // have no instance.
         for (var i = atzone - 1; i < atzone + 2; i++)
         {
-            bool q = false;
+            bool farFilled = false;
             for (int i1 = 0; i1 < activeBgs1.Count; i1++)
             {
                 // Column indices are recomputed from current world x because the parent layer
                 // drifts, so a piece's column changes over time.
                 activeBgs1[i1].ColumnIndex = (int) Mathf.Round(activeBgs1[i1].Instance.transform.position.x/bgSize);
                 if(i == activeBgs1[i1].ColumnIndex){
-                    q = true;
+                    farFilled = true;
                 }
                 
             }
-            if(q ==false){
+            if(farFilled ==false){
                 activeBgs1.Add(new BackgroundSlot());
                 int n = activeBgs1.Count -1;
                 activeBgs1[n].ColumnIndex = i;
-                int tt = Random.Range(0,Backgrounds1.Length);
+                int pick = Random.Range(0,Backgrounds1.Length);
                 
-                activeBgs1[n].Instance = Instantiate(Backgrounds1[tt],
+                activeBgs1[n].Instance = Instantiate(Backgrounds1[pick],
                 new Vector2(i*bgSize,0),
                 Quaternion.Euler(0,0,0),FarBackground);
                 // The world position is set, then the local x is snapped to a whole multiple of
@@ -152,22 +152,22 @@ public class ParallaxCamera : MonoBehaviour
                 }
             }
             //BG 2
-            bool q1 = false;
+            bool nearFilled = false;
             for (int i1 = 0; i1 < activeBgs2.Count; i1++)
             {
                 activeBgs2[i1].ColumnIndex = (int) Mathf.Round(activeBgs2[i1].Instance.transform.position.x/bgSize);
                 if(i == activeBgs2[i1].ColumnIndex){
-                    q1 = true;
+                    nearFilled = true;
                 }
                 
             }
-            if(!q1){
+            if(!nearFilled){
                 activeBgs2.Add(new BackgroundSlot());
                 int n = activeBgs2.Count-1;
                 activeBgs2[n].ColumnIndex = i;
-                int tt = Random.Range(0,Backgrounds1.Length);
+                int pick = Random.Range(0,Backgrounds1.Length);
                 
-                activeBgs2[n].Instance = Instantiate(Backgrounds1[tt],
+                activeBgs2[n].Instance = Instantiate(Backgrounds1[pick],
                 new Vector2(i*bgSize,1),
                 Quaternion.Euler(0,0,0),NearBackground);
                 activeBgs2[n].Instance.transform.position = new Vector2(i* bgSize, 0);
@@ -210,22 +210,22 @@ public class ParallaxCamera : MonoBehaviour
         // BACKGROUND COLORS
         for (var i = CurrentCloud - 1; i < CurrentCloud + 4; i++)
         {
-            bool q = false;
+            bool farFilled = false;
             for (int i1 = 0; i1 < activeCgs1.Count; i1++)
             {
                 activeCgs1[i1].ColumnIndex = (int) Mathf.Round(activeCgs1[i1].Instance.transform.position.x/cSize);
                 if(i == activeCgs1[i1].ColumnIndex){
-                    q = true;
+                    farFilled = true;
                 }
                 
             }
-            if(q ==false){
+            if(farFilled ==false){
                 activeCgs1.Add(new BackgroundSlot());
                 int n = activeCgs1.Count -1;
                 activeCgs1[n].ColumnIndex = i;
-                int tt = Random.Range(0,CloudPrefabs.Length);
+                int pick = Random.Range(0,CloudPrefabs.Length);
                 
-                activeCgs1[n].Instance = Instantiate(CloudPrefabs[tt],
+                activeCgs1[n].Instance = Instantiate(CloudPrefabs[pick],
                 new Vector2(i*cSize,0),
                 Quaternion.Euler(0,0,0),FarCloudLayer);
                 activeCgs1[n].Instance.transform.position = new Vector2(i* cSize, 0);
@@ -241,22 +241,22 @@ public class ParallaxCamera : MonoBehaviour
                 }
             }
             //BG 2
-            bool q1 = false;
+            bool nearFilled = false;
             for (int i1 = 0; i1 < activeCgs2.Count; i1++)
             {
                 activeCgs2[i1].ColumnIndex = (int) Mathf.Round(activeCgs2[i1].Instance.transform.position.x/cSize);
                 if(i == activeCgs2[i1].ColumnIndex){
-                    q1 = true;
+                    nearFilled = true;
                 }
                  
             }
-            if(!q1){
+            if(!nearFilled){
                 activeCgs2.Add(new BackgroundSlot());
                 int n = activeCgs2.Count-1;
                 activeCgs2[n].ColumnIndex = i;
-                int tt = Random.Range(0,CloudPrefabs.Length);
+                int pick = Random.Range(0,CloudPrefabs.Length);
                 
-                activeCgs2[n].Instance = Instantiate(CloudPrefabs[tt],
+                activeCgs2[n].Instance = Instantiate(CloudPrefabs[pick],
                 new Vector2(i*cSize,0),
                 Quaternion.Euler(0,0,0),NearCloudLayer);
                 activeCgs2[n].Instance.transform.position = new Vector2(i* cSize, 0);
