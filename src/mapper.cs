@@ -23,39 +23,39 @@ public class mapper : MonoBehaviour
             // Columns 0 to 3 never get obstacles.
             if(i > 3)
             {
-                bool g = false;
+                bool spawned = false;
                 // Skip columns that already have a slot, so each column spawns only once.
                 for (int o = 0; o < activeObs.Count; o++)
                 {
                     if(activeObs[o].ColumnIndex == i)
                     {
-                        g = true;
+                        spawned = true;
                     }
                 }
-                if (!g)
+                if (!spawned)
                 {
                      activeObs.Add(new SpawnSlot());
                     activeObs[activeObs.Count - 1].ColumnIndex = i;
-                 // The integer Range excludes the upper bound, so pp runs from 0 to
+                 // The integer Range excludes the upper bound, so pick runs from 0 to
                  // obstacles.Length - 1.
-                 int pp = Random.Range(0, obstacles.Length);
-                        if(pp == 0)
+                 int pick = Random.Range(0, obstacles.Length);
+                        if(pick == 0)
                         {
                             // Height from -3.0 to 2.9, in steps of 0.1.
-                            activeObs[activeObs.Count-1].Instance = Instantiate(obstacles[pp], new Vector2(i * zoneSize, Random.Range(-30, 30)/10f), Quaternion.Euler(0, 0, 0));
+                            activeObs[activeObs.Count-1].Instance = Instantiate(obstacles[pick], new Vector2(i * zoneSize, Random.Range(-30, 30)/10f), Quaternion.Euler(0, 0, 0));
                             // Children "ggg" and "gg" are placed at random offsets of 3.8 to 5.4
                             // above and 3.9 to 5.5 below the instance.
                             activeObs[activeObs.Count - 1].Instance.transform.Find("ggg").transform.localPosition = new Vector2(0, Random.Range(38, 55) / 10f);
                             activeObs[activeObs.Count - 1].Instance.transform.Find("gg").transform.localPosition = new Vector2(0, Random.Range(-55, -38) / 10f);
                         }
                         else { 
-                        if(pp == 1)
+                        if(pick == 1)
                         {
-                            activeObs[activeObs.Count - 1].Instance = Instantiate(obstacles[pp], new Vector2(i * zoneSize, Random.Range(-50, 0) / 10f), Quaternion.Euler(0, 0, 0));
+                            activeObs[activeObs.Count - 1].Instance = Instantiate(obstacles[pick], new Vector2(i * zoneSize, Random.Range(-50, 0) / 10f), Quaternion.Euler(0, 0, 0));
                         }
-                        else if (pp == 2)
+                        else if (pick == 2)
                         {
-                        activeObs[activeObs.Count - 1].Instance = Instantiate(obstacles[pp], new Vector2(i * zoneSize, Random.Range(-100, 10) / 10f), Quaternion.Euler(0, 0, 0));
+                        activeObs[activeObs.Count - 1].Instance = Instantiate(obstacles[pick], new Vector2(i * zoneSize, Random.Range(-100, 10) / 10f), Quaternion.Euler(0, 0, 0));
                         }
                         }
                         
