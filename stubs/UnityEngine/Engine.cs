@@ -64,7 +64,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in now.Where(b => !b.awake).ToList()) { b.awake = true; b.Call("Awake"); }
             foreach (MonoBehaviour b in now.Where(b => !b.started).ToList()) { b.started = true; b.Call("Start"); }
             foreach (MonoBehaviour b in now) if (b.gameObject.activeInHierarchy) b.Call("Update");
-            foreach (Coroutine r in routines.ToList()) if (r.frame < frame && time >= r.due - 1e-9) Step(r);
+            foreach (Coroutine r in routines.ToList()) if (routines.Contains(r) && r.frame < frame && time >= r.due - 1e-9) Step(r);
             Physics();
             foreach (GameObject g in doomed.ToList()) Remove(g);
             doomed.Clear();
